@@ -93,6 +93,10 @@ namespace UnityEngine {
 			return null;
 		}
 
+		public List<T> GetComponents<T>() where T : Component {
+			return components.FindAll(c => c is T).ConvertAll(c => (T)c);
+		}
+
 		public T GetComponentInChildren<T>() where T : Component {
 			T found = GetComponent<T>();
 			for (int i = 0; found == null && i < transform.children.Count; i++) {
