@@ -183,7 +183,7 @@ IEnumerator startUp()
     Screen.autorotateToPortraitUpsideDown = false;
     Screen.orientation = ScreenOrientation.LandscapeLeft;
     Screen.orientation = ScreenOrientation.LandscapeLeft;
-    serverDataURL = "http://replaydata.example/game";
+    serverDataURL = PlayerPrefs.GetString("serverDataURL", "http://replaydata.example/game");
     string boxPath = PlayerPrefs.GetString("dataFileBOX");
     string pacPath = PlayerPrefs.GetString("dataFilePAC");
 
