@@ -163,6 +163,11 @@ void Awake()
     boxTempArray = new List<BoxScoreLine>();
     pacTempArray = new List<GameEvent>();
 
+    // Each player of the pool hides the others' names on home plate while it runs the home stretch.
+    Player[] players = Array.ConvertAll(playerCache, go => go.GetComponent<Player>());
+    foreach (Player player in players)
+        player.otherPlayers = players;
+
     // A delay saved in an earlier session replaces the inspector default.
     if (PlayerPrefs.HasKey("playbackDelay") == true)
         playbackDelay = PlayerPrefs.GetFloat("playbackDelay");
