@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static class Program {
-	const string Usage = "commands: load NAME|INDEX, wait SECONDS, show, click TEXT, press NAME, slide NAME VALUE, "
+	const string Usage = "commands: load NAME|INDEX, wait SECONDS, show, click TEXT, press NAME, slide NAME VALUE, scroll NAME Y, "
 	                     + "mouse X Y, tap X Y, key K, open URL, back, move NAME X Y Z, quit";
 
 	public static void Main(string[] args) {
@@ -69,6 +69,12 @@ public static class Program {
 					GameObject slider = Find(words, 1);
 					if (slider != null) {
 						slider.GetComponent<Slider>().value = Number(words[words.Length - 1]);
+					}
+					break;
+				case "scroll":
+					GameObject list = Find(words, 1);
+					if (list != null) {
+						list.GetComponent<ScrollRect>().normalizedPosition = new Vector2(0f, Number(words[words.Length - 1]));
 					}
 					break;
 				case "mouse":
@@ -181,8 +187,11 @@ public static class Program {
 			if (go.GetComponent<Slider>() != null) {
 				Console.WriteLine("slider " + go.name + ": " + F(go.GetComponent<Slider>().value));
 			}
-			if (go.GetComponent<ScrollRect>() != null && go.GetComponent<RectTransform>() != null) {
-				Console.WriteLine("scroll " + go.name + " at x " + F(go.GetComponent<RectTransform>().anchoredPosition.x));
+			ScrollRect scroll = go.GetComponent<ScrollRect>();
+			if (scroll != null) {
+				RectTransform rect = go.GetComponent<RectTransform>();
+				Console.WriteLine("scroll " + go.name + (rect != null ? " at x " + F(rect.anchoredPosition.x) + ", y " : " at y ")
+				                  + F(scroll.verticalNormalizedPosition));
 			}
 			if (go.GetComponent<Renderer>() != null) {
 				Console.WriteLine("renderer " + go.name + (go.GetComponent<Renderer>().enabled ? " on" : " off"));

@@ -14,9 +14,12 @@ public class Fader : MonoBehaviour {
 	private int fadeDir = -1;
 
 	void OnGUI() {
-		// Alpha moves fadeSpeed per second; at 0.8 a full fade takes 1.25 s.
-		alpha += fadeDir * fadeSpeed * Time.deltaTime;
-		alpha = Mathf.Clamp01(alpha);
+		// Alpha moves fadeSpeed per second, once a frame on the repaint pass; at 0.8 a full fade
+		// takes 1.25 s.
+		if (Event.current.type == EventType.Repaint) {
+			alpha += fadeDir * fadeSpeed * Time.deltaTime;
+			alpha = Mathf.Clamp01(alpha);
+		}
 
 		GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
 		GUI.depth = drawDepth;
@@ -25,13 +28,13 @@ public class Fader : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Direction 1 fades to opaque, -1 to clear; returns fadeSpeed, which callers wait on as
-	/// seconds.
+	/// Direction 1 fades to opaque, -1 to clear; returns the seconds a full fade takes, which
+	/// callers wait on.
 	/// </summary>
 	public float BeginFade(int direction) {
 		Debug.Log ("Fade:" + direction);
 		fadeDir = direction;
-		return (fadeSpeed);
+		return (1f / fadeSpeed);
 	}
 
 	void OnLevelWasLoaded() {

@@ -30,8 +30,11 @@ public class LocalHTMLSceneManager : MonoBehaviour {
 			container = new GameObject("WebView");
 		}
 		
-		// A new component is added on every call, even when the WebView object already exists.
-		var webview = container.AddComponent<UniWebView>();
+		// The object's web view is reused; a component is added only when it has none.
+		var webview = container.GetComponent<UniWebView>();
+		if (webview == null) {
+			webview = container.AddComponent<UniWebView>();
+		}
 		webview.toolBarShow = true;
 		
 		return webview;

@@ -17,7 +17,7 @@ public class ReplayTests : HostTest {
 		Assert.Equal("game1PAC.txt", PlayerPrefs.GetString("dataFilePAC"));
 		Run("wait 0.5");
 		Assert.True(FadeAlpha() > 0.3f);
-		Run("wait 0.5");
+		Run("wait 1");
 		Assert.Equal("BaseballField2", Engine.sceneName);
 		Assert.False(PlayerPrefs.HasKey("dataFileBOX") || PlayerPrefs.HasKey("dataFilePAC"));
 		Run("wait 0.3");
@@ -98,9 +98,13 @@ public class ReplayTests : HostTest {
 		GameController2 game = LoadGame("game1");
 		Run("slide SpeedSlider 1", "press Play");
 		Until(() => game.currentGameEventIndex == 2);
-		Run("press Pause", "wait 3");
+		UnityEngine.UI.ScrollRect commentary = Find<UnityEngine.UI.ScrollRect>("CommentaryList");
+		Run("scroll CommentaryList 0.4", "press Pause", "wait 3");
 		Assert.Equal(2, game.currentGameEventIndex);
 		Assert.False(Find<UnityEngine.UI.Button>("Pause").enabled);
+		Assert.Equal(1f, commentary.verticalNormalizedPosition);
+		Run("scroll CommentaryList 0.4", "wait 0.5");
+		Assert.Equal(0.4f, commentary.verticalNormalizedPosition);
 
 		Run("press Next");
 		Assert.Equal(EventOf(game, "*** BOTTOM OF INNING 1"), game.currentGameEventIndex);
@@ -111,6 +115,8 @@ public class ReplayTests : HostTest {
 		Run("press Play", "wait 0.2");
 		Assert.Equal(State.End, game.state);
 		Assert.NotNull(GameObject.Find("FinalBoxScores"));
+		Run("scroll FinalBoxScores 0.4", "wait 0.5");
+		Assert.Equal(0.4f, Find<UnityEngine.UI.ScrollRect>("FinalBoxScores").verticalNormalizedPosition);
 		Run("press CloseBoxScores");
 		Assert.Equal(State.Paused, game.state);
 		Assert.Null(GameObject.Find("FinalBoxScores"));
@@ -169,7 +175,7 @@ public class ReplayTests : HostTest {
 		Run("load MainMenu", "wait 0.2", "open http://365app.example/games/2026",
 		    "open uniwebview://launchScene?scene=replay&dataFileBOX=game2BOX.txt&dataFilePAC=game2PAC.txt", "wait 1.5", "press Close");
 		Assert.Contains("Fade:1", Output.Substring(Output.LastIndexOf("Scene BaseballField2 loaded")));
-		Run("wait 1");
+		Run("wait 1.5");
 		Assert.Equal("MainMenu", Engine.sceneName);
 		Assert.Equal("http://365app.example/games/2026", Find<UniWebView>("WebView").page);
 	}

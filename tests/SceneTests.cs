@@ -34,8 +34,7 @@ public class SceneTests : HostTest {
 		Assert.True(opening < 1f && FadeAlpha() < opening);
 
 		Fader fader = Find<Fader>("Fader");
-		Assert.Equal(fader.fadeSpeed, fader.BeginFade(1));
-		Run("wait 2");
+		Engine.Wait(fader.BeginFade(1));
 		Assert.Equal(1f, FadeAlpha());
 	}
 
@@ -54,15 +53,15 @@ public class SceneTests : HostTest {
 	}
 
 	[Fact]
-	public void LocalHtmlAddsAViewForTheFileAndAnotherForTheText() {
+	public void LocalHtmlShowsTheFileThenTheTextInOneView() {
 		Program.Start(new string[0]);
 		Run("load LocalHTML", "press LoadFromFile");
 		Assert.Equal("file:///android_asset/local.html", Find<UniWebView>("WebView").page);
 		Run("press LoadFromText");
 		var views = GameObject.Find("WebView").GetComponents<UniWebView>();
-		Assert.Equal(2, views.Count);
-		Assert.Equal(Find<LocalHTMLSceneManager>("LocalHTMLSceneManager").htmlText, views[1].page);
-		Assert.True(views[0].shown && views[1].shown && views[0].toolBarShow);
+		Assert.Single(views);
+		Assert.Equal(Find<LocalHTMLSceneManager>("LocalHTMLSceneManager").htmlText, views[0].page);
+		Assert.True(views[0].shown && views[0].toolBarShow);
 	}
 
 	[Fact]

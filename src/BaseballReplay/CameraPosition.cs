@@ -10,9 +10,9 @@ namespace BaseballReplay {
 
 		// Update is called once per frame
 		void Update () {
-			// Loop runs 1..Length inclusive so each index maps to its number key; keys past 9
-			// never fire.
-			for (int i = 1; i < cameraPositions.GetLength(0) + 1; i++) {
+			// Loop runs 1..Length inclusive, up to 9, so each index maps to its number key;
+			// positions past the ninth have no key.
+			for (int i = 1; i < cameraPositions.GetLength(0) + 1 && i <= 9; i++) {
 				if (Input.GetKeyDown(i.ToString())) {
 					this.transform.position = cameraPositions[i - 1].position;
 					this.transform.rotation = cameraPositions[i - 1].rotation;

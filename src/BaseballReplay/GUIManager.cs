@@ -133,24 +133,23 @@ namespace BaseballReplay {
 				labelTeamA.text = gameController.teamAName;
 				labelTeamB.text = gameController.teamBName;
 
-				// Header shows 1..10, but the slot matching the current extra inning reads +10;
-				// e.g. inning 12 shows 1,12,3..10.
+				// Header shows 1..10, but each slot up to the current extra inning reads ten more for
+				// each ten innings; e.g. inning 12 shows 11,12,3..10.
 				for (int i = 0; i < 10; i++) {
 					int inningNum = i + 1;
-					if (ge.inning > 10 && ge.inning == inningNum + 10) {
+					while (ge.inning > 10 && ge.inning >= inningNum + 10) {
 						inningNum += 10;
 					}
 					inningHeaders[i].text = inningNum.ToString();
 				}
-				// Innings 11+ reuse the same ten columns, shifted by ten; k = i - 10 below assumes
-				// innings under 21.
+				// Innings 11+ reuse the same ten columns, shifted by ten for each ten innings.
 				int start = ge.inning / 10;
 
 				if (gameController.currentInning > 10) {
 					// Keeps the tenth inning's bottom score visible once the columns are reused.
 					scoreB[9].text = ge.scoreArray2[9].ToString();
 					for (int i = start * 10; i < gameController.currentInning; i++) {
-						int k = i - 10;
+						int k = i - start * 10;
 
 						scoreA[k].text = string.Empty;
 						scoreB[k].text = string.Empty;
@@ -264,19 +263,20 @@ namespace BaseballReplay {
 
 					htmlCommentaryText.text = t;
 				} else {			
-					commentaryTab.movementType = ScrollRect.MovementType.Elastic;
-					
-					// Snaps back to the top, with inertia off so the jump doesn't carry momentum.
-					if (commentaryTab.verticalNormalizedPosition > 0f) {
+					// On the first pass after play (the tab is still Clamped) it snaps back to the
+					// top, with inertia off so the jump doesn't carry momentum.
+					if (commentaryTab.movementType == ScrollRect.MovementType.Clamped && commentaryTab.verticalNormalizedPosition > 0f) {
 						commentaryTab.inertia = false;
 						commentaryTab.normalizedPosition = new Vector2(0f, 1f);
 						commentaryTab.inertia = true;
 					}
+
+					commentaryTab.movementType = ScrollRect.MovementType.Elastic;
 				}
 			}
 			
 			// Runs every GUI pass after the end, so the box score is rebuilt and reactivated each
-			// frame.
+			// frame; it snaps to the top only as it is shown.
 			if (gameController.state == State.End) {				
 				displayBoxScores();
 			}
@@ -302,7 +302,7 @@ namespace BaseballReplay {
 
 			htmlBoxScoreText.text = bs;
 			
-			if (finalBoxScores.verticalNormalizedPosition > 0f) {
+			if (!finalBoxScores.gameObject.activeSelf && finalBoxScores.verticalNormalizedPosition > 0f) {
 				finalBoxScores.inertia = false;
 				finalBoxScores.normalizedPosition = new Vector2(0f, 1f);
 				finalBoxScores.inertia = true;
@@ -338,8 +338,7 @@ namespace BaseballReplay {
 		
 		#region nav
 		IEnumerator backToMainMenu() {
-			// Needs a GameObject named "Fader" with a Fader; the wait equals fadeSpeed in seconds,
-			// not the actual fade length.
+			// Needs a GameObject named "Fader" with a Fader; the wait is the length of a full fade.
 			float fadeTime = GameObject.Find("Fader").GetComponent<Fader>().BeginFade(1);
 			yield return new WaitForSeconds(fadeTime);
 			Application.LoadLevel("MainMenu");

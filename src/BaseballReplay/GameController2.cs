@@ -288,13 +288,13 @@ void Update()
                 // click is the one opened.
                 Application.OpenURL( lastAdvert.url);
             }
-            
-            homerunBoard.enabled = gameEvents[currentGameEventIndex].homerun;
         }
         else
         {
             lastAdvert = null;
         }
+        
+        homerunBoard.enabled = gameEvents[currentGameEventIndex].homerun;
     }
     else
     {
@@ -497,7 +497,7 @@ void InGameDisplay()
     {
         // The tooltip box (200 by 50) is kept on screen. GUI y runs downward, so the mouse y is
         // flipped against the screen height.
-        GUI.Box( new Rect(){ x = Mathf.Clamp( Input.mousePosition.x - 100f, 0, Screen.width - 100f),
+        GUI.Box( new Rect(){ x = Mathf.Clamp( Input.mousePosition.x - 100f, 0, Screen.width - 200f),
                              y = Mathf.Clamp( Screen.height - Input.mousePosition.y - 50f, 0, Screen.height - 50f),
                               width = 200, height = 50},
                  lastAdvert.text, "AdvertBox");
@@ -764,11 +764,11 @@ string UnEscapeURL(string s)
 	return temp;
 }
 
-void StartAuthTimer()
+IEnumerator StartAuthTimer()
 {
 
 	float currTime = Time.time;
-	// This loop does not yield, so Time.time stays the same within the call.
+	// The loop yields a frame between checks, so Time.time and the message can change.
 	while(uploadMessage == "Authorizing...")
 	{
 		if(Time.time - currTime > 30 )
@@ -776,6 +776,7 @@ void StartAuthTimer()
 			uploadMessage = "Authorization failed\nCheck username/password and internet connection";
 			break;
 		}
+		yield return null;
 	}
 }
 
@@ -874,7 +875,7 @@ IEnumerator ParseData()
                     style = "BoxText";
                     PushBox( false);
                 }
-                else if (sLines[i] == "[2]")
+                else if (sLines[i].TrimEnd('\r') == "[2]")
                 {
 				    text = string.Empty;
 				    style = "BoxText";
@@ -1788,23 +1789,22 @@ void PushPac( bool finish)
 
 
         // A pinch runner takes the first occupied base found in the order first, second, third.
-        // The check is on null before length, so a base holding an empty string still stops the
-        // search.
+        // A base holding null or an empty string is passed over.
         if( text.Contains( "SUBSTITUTE PR- "))
         {
             string newName = text.Replace( "SUBSTITUTE PR- ", string.Empty);
             
-            if( thisGameEvent.firstBasePlayerName != null)
+            if( !string.IsNullOrEmpty( thisGameEvent.firstBasePlayerName))
             {
             	if (thisGameEvent.firstBasePlayerName.Length > 0)
             		thisGameEvent.firstBasePlayerName = newName;
             }
-            else if( thisGameEvent.secondBasePlayerName != null)
+            else if( !string.IsNullOrEmpty( thisGameEvent.secondBasePlayerName))
             {
             	if (thisGameEvent.secondBasePlayerName.Length > 0)
             		thisGameEvent.secondBasePlayerName = newName;
             }
-            else if( thisGameEvent.thirdBasePlayerName != null)
+            else if( !string.IsNullOrEmpty( thisGameEvent.thirdBasePlayerName))
             {
             	if (thisGameEvent.thirdBasePlayerName.Length > 0)
             		thisGameEvent.thirdBasePlayerName = newName;
@@ -1880,7 +1880,7 @@ IEnumerator UpdatePlayback()
    // after 1.5 delays, for example 7.5 s at 5 s. The opening half is excluded by the check.
    if( gameEvents[currentGameEventIndex].text.Contains("***"))
    {
-       if( !(currentInning == 1 && inningTop))
+       if( !(gameEvents[currentGameEventIndex].inning == 1 && gameEvents[currentGameEventIndex].inningTop))
        {
            lastPlayTime = Time.time + playbackDelay*0.5f;
        }
@@ -2060,9 +2060,8 @@ IEnumerator JumpToInning( int inningNumber, bool isTop)
 
     for( int i = 0; i < gameEvents.Count; i++)
     {
-	    // One event is advanced per frame until the first marker matching the inning and half.
-	    // yield return true does not end the loop, so the search carries on to the end and
-	    // finishes in State.End.
+	    // One event is advanced per frame until the first marker matching the inning and half,
+	    // where it stops paused; with no match it finishes on the last event in State.End.
 	    yield return null;
         
         StopCoroutine("UpdatePlayback");
@@ -2071,7 +2070,7 @@ IEnumerator JumpToInning( int inningNumber, bool isTop)
         
         if( gameEvents[i].text.Contains( "***") && isTop == gameEvents[i].inningTop && inningNumber == gameEvents[i].inning)
         {
-            yield return true;
+            yield break;
         }
     } 
     

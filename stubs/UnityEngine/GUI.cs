@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's immediate-mode GUI (GUI, GUISkin, GUIStyle, GUIStyleState,
-// TextAnchor, Texture2D). Nothing is drawn: each frame's calls are recorded with their text and
-// place for the host to show, and a control that the host clicked answers in the next frame.
+// TextAnchor, Texture2D, Event). Nothing is drawn: each frame's calls are recorded with their text
+// and place for the host to show, and a control that the host clicked answers in the next frame.
+// OnGUI runs once a frame, as its repaint pass.
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -13,6 +14,18 @@ namespace UnityEngine {
 	}
 
 	public class GUISkin {
+	}
+
+	public enum EventType {
+		Repaint
+	}
+
+	/// <summary>
+	/// The event that OnGUI is called for: here always the frame's one repaint pass.
+	/// </summary>
+	public class Event {
+		public static readonly Event current = new Event();
+		public readonly EventType type = EventType.Repaint;
 	}
 
 	public enum TextAnchor {
